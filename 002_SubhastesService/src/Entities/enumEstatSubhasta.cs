@@ -1,0 +1,7 @@
+namespace SubhastesService.Entities
+{
+    public enum enumEstatSubhasta
+    {
+        Esperant, Iniciada, Finalitzada
+    }
+}

@@ -1,0 +1,9 @@
+using SubhastesService.Entities;
+
+namespace SubhastesService
+{
+    public class ResultPeticioParticipar : ResultPeticio
+    {
+        public Subhasta Subhasta { get; set; }
+    }
+}
