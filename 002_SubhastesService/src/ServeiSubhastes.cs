@@ -7,6 +7,7 @@ using SubhastesService.Entities;
 
 namespace SubhastesService
 {
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall)]
     public class ServeiSubhastes : IServeiSubhastes
     {
 

@@ -1,14 +1,11 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using System.Windows.Media.Imaging;
-using System.IO;
 
 namespace SubhastesService.Entities
 {
     [DataContract]
-    public class Producte
+    public partial class Producte
     {
-        private BitmapImage bitmap = null;
         private int _IdProducte;
         private int _IdAeroport;
         private string _Nom;
@@ -63,23 +60,6 @@ namespace SubhastesService.Entities
         {
             get { return _ImatgeMimeType; } 
             set { _ImatgeMimeType = value; } 
-        }
-
-        // Propietat extra pel DataBinding
-        public BitmapImage Bitmap
-        {
-            get
-            {
-                if (bitmap == null && this.Imatge != null)
-                {
-                    this.bitmap = new BitmapImage();
-                    this.bitmap.BeginInit();
-                    this.bitmap.StreamSource = new MemoryStream(this.Imatge);
-                    this.bitmap.EndInit();
-                }
-
-                return this.bitmap;
-            }
         }
 
         [DataMember]

@@ -1,0 +1,48 @@
+CREATE TABLE Usuari (
+    IdUsuari INTEGER IDENTITY(1,1) PRIMARY KEY,
+    Nom NVARCHAR(100) NOT NULL,
+    Direccio NVARCHAR(200) NOT NULL,
+    Poblacio NVARCHAR(100) NOT NULL,
+    CP NVARCHAR(10) NOT NULL,
+    Password NVARCHAR(100) NOT NULL,
+    Correu NVARCHAR(100) NOT NULL
+);
+
+CREATE TABLE Aeroport (
+    IdAeroport INTEGER IDENTITY(1,1) PRIMARY KEY,
+    Nom NVARCHAR(100) NOT NULL
+);
+
+CREATE TABLE Producte (
+    IdProducte INTEGER IDENTITY(1,1) PRIMARY KEY,
+    IdAeroport INTEGER NOT NULL REFERENCES Aeroport (IdAeroport),
+    Nom NVARCHAR(100) NOT NULL,
+    Descripcio NVARCHAR(1000) NOT NULL,
+    Imatge IMAGE NULL,
+    ImatgeMimeType NVARCHAR(50) NULL
+);
+
+CREATE TABLE Subhasta (
+    IdSubhasta INTEGER IDENTITY(1,1) PRIMARY KEY,
+    IdProducte INTEGER NOT NULL REFERENCES Producte (IdProducte),
+    DataInici DATETIME NOT NULL,
+    DataFi DATETIME NOT NULL,
+    PreuSortida DECIMAL(18,2) NOT NULL,
+    PreuActual DECIMAL(18,2) NULL,
+    MaxParticipants INTEGER NOT NULL,
+    Estat SMALLINT NOT NULL
+);
+
+CREATE TABLE Participant (
+    IdParticipant INTEGER IDENTITY(1,1) PRIMARY KEY,
+    IdSubhasta INTEGER NOT NULL REFERENCES Subhasta (IdSubhasta),
+    IdUsuari INTEGER NOT NULL REFERENCES Usuari (IdUsuari),
+    PreuMaxLicitacio DECIMAL(18,2) NOT NULL
+);
+
+CREATE TABLE Licitacio (
+    IdLicitacio INTEGER IDENTITY(1,1) PRIMARY KEY,
+    IdParticipant INTEGER NOT NULL REFERENCES Participant (IdParticipant),
+    PreuLicitat DECIMAL(18,2) NOT NULL,
+    Data DATETIME NOT NULL
+);
