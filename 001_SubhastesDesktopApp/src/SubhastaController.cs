@@ -66,7 +66,7 @@ namespace SubhastesDesktopApp
             if(IsModeDesatesEnabled)
             {
                 //Finalitzada?
-                if (CurrentSubhasta.GetEstat != enumEstatSubhasta.Activa)
+                if (CurrentSubhasta.GetEstat != enumEstatSubhasta.Iniciada)
                 {
                     // Turning the mode off here stops any further automatic bids on later ticks.
                     MessageBox.Show("La subhasta ha finalitzat");

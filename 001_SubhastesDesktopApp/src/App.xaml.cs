@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace SubhastesDesktopApp
+{
+    public partial class App : Application
+    {
+    }
+}
