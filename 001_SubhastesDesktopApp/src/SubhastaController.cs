@@ -54,9 +54,9 @@ namespace SubhastesDesktopApp
             if (CurrentSubhasta.GetEstat == enumEstatSubhasta.Finalitzada && IsBotoLicitarEnabled)
             {
                 // The IsBotoLicitarEnabled check makes this message appear only once, since the
-                // flag is cleared right after.
-                MessageBox.Show("La subhasta ha finalitzat");
+                // flag is cleared before the box is shown; the timer keeps ticking while it is open.
                 IsBotoLicitarEnabled = false;
+                MessageBox.Show("La subhasta ha finalitzat");
             }
 
 
@@ -69,8 +69,8 @@ namespace SubhastesDesktopApp
                 if (CurrentSubhasta.GetEstat != enumEstatSubhasta.Iniciada)
                 {
                     // Turning the mode off here stops any further automatic bids on later ticks.
-                    MessageBox.Show("La subhasta ha finalitzat");
                     IsModeDesatesEnabled = false;
+                    MessageBox.Show("La subhasta ha finalitzat");
                 }
                 else
                 {
@@ -94,10 +94,10 @@ namespace SubhastesDesktopApp
                         else
                         {
                             //Preu màxim de licitació superat.Finalitzem mode desat.
-                            MessageBox.Show("S'ha excedit el màxim de licitació establert");
                             // Stops when one more unit would go past the limit, e.g. current price
                             // 100 with limit 100.
                             IsModeDesatesEnabled = false;
+                            MessageBox.Show("S'ha excedit el màxim de licitació establert");
                         }
 
 

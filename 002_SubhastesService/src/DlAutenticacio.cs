@@ -78,7 +78,7 @@ namespace SubhastesService
 
                 cmd.ExecuteNonQuery();
 
-                cmd.CommandText = "SELECT MAX(IdUsuari) FROM Usuari ";
+                cmd.CommandText = "SELECT MAX(IdUsuari) FROM Usuari WHERE Correu=@Correu ";
                 object maxId = cmd.ExecuteScalar();
                 usuari.IdUsuari = maxId != null ? Convert.ToInt32(maxId) : 0;
 

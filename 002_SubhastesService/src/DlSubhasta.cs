@@ -133,6 +133,12 @@ namespace SubhastesService
             List<Subhasta> subhastes = GetSubhastes();
 
             Subhasta subhasta = subhastes.FirstOrDefault(s => s.IdSubhasta == idSubhasta );
+            if (subhasta == null)
+            {
+                res.CodiError = -4;
+                res.MissatgeError = "La subhasta no existeix o ha finalitzat";
+                return res;
+            }
             subhasta.Participants = GetLicitacions(subhasta.IdSubhasta);
             res.Subhasta = subhasta;
 

@@ -86,6 +86,11 @@ namespace SubhastesService
                                 subhasta.Estat = (short)enumEstatSubhasta.Iniciada;
                                 subhastesModificades.Add(subhasta);
                             }
+                            else if (data.Subtract(subhasta.DataFi.Value).TotalSeconds > 0)
+                            {
+                                subhasta.Estat = (short)enumEstatSubhasta.Finalitzada;
+                                subhastesModificades.Add(subhasta);
+                            }
                             break;
                         case enumEstatSubhasta.Iniciada:
                             // Comprovar si ha de finalitzar la subhasta
@@ -107,10 +112,11 @@ namespace SubhastesService
                     foreach (var p in participants)
                         preuActual += p.Licitacions.Sum(l => l.PreuLicitat.Value);
 
-                    if (preuActual != subhasta.PreuActual && !subhastesModificades.Contains(subhasta))
+                    if (preuActual != subhasta.PreuActual)
                     {
                         subhasta.PreuActual = preuActual;
-                        subhastesModificades.Add(subhasta);
+                        if (!subhastesModificades.Contains(subhasta))
+                            subhastesModificades.Add(subhasta);
                     }
                 }
                 if(subhastesModificades.Count > 0)

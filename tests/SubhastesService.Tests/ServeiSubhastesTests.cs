@@ -116,15 +116,19 @@ namespace SubhastesService.Tests
         }
 
         [Fact]
-        public void Participar_en_subhasta_plena_falla()
+        public void Participar_en_subhasta_plena_o_finalitzada_falla()
         {
             int id = NovaSubhasta(-1, 1, enumEstatSubhasta.Iniciada, 1);
+            int finalitzada = NovaSubhasta(-2, -1, enumEstatSubhasta.Finalitzada);
             Participar(NouUsuari("anna@correu.cat"), id);
+            Usuari pere = NouUsuari("pere@correu.cat");
 
-            ResultPeticioParticipar r = new ServeiSubhastes().Participar(NouUsuari("pere@correu.cat"), id);
+            ResultPeticioParticipar r = new ServeiSubhastes().Participar(pere, id);
 
             Assert.Equal(-3, r.CodiError);
             Assert.Single(new ServeiSubhastes().GetLicitacions(id));
+            Assert.Equal(-4, new ServeiSubhastes().Participar(pere, finalitzada).CodiError);
+            Assert.Empty(new ServeiSubhastes().GetLicitacions(finalitzada));
         }
 
         [Fact]
