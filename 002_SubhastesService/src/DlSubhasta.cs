@@ -18,20 +18,19 @@ namespace SubhastesService
             {
                 conn.Open();
 
-                StringBuilder str2 = new StringBuilder();
-                str2.AppendLine("SELECT IdSubhasta, DataInici, DataFi, PreuSortida, PreuActual, MaxParticipants, Estat, ");
-                str2.AppendLine("p.IdProducte, p.Nom, p.Descripcio, p.Imatge, p.ImatgeMimeType, ");
-                str2.AppendLine("a.IdAeroport, a.Nom ");
-                str2.AppendLine("FROM Subhasta s ");
-                str2.AppendLine("INNER JOIN Producte p ON s.IdProducte = p.IdProducte ");
-                str2.AppendLine("INNER JOIN Aeroport a ON p.IdAeroport = a.IdAeroport ");
-                str2.AppendLine("WHERE Estat !=@Estat");
+                StringBuilder sql = new StringBuilder();
+                sql.AppendLine("SELECT IdSubhasta, DataInici, DataFi, PreuSortida, PreuActual, MaxParticipants, Estat, ");
+                sql.AppendLine("p.IdProducte, p.Nom, p.Descripcio, p.Imatge, p.ImatgeMimeType, ");
+                sql.AppendLine("a.IdAeroport, a.Nom ");
+                sql.AppendLine("FROM Subhasta s ");
+                sql.AppendLine("INNER JOIN Producte p ON s.IdProducte = p.IdProducte ");
+                sql.AppendLine("INNER JOIN Aeroport a ON p.IdAeroport = a.IdAeroport ");
+                sql.AppendLine("WHERE Estat !=@Estat");
 
-                SqlCommand cmd2 = conn.CreateCommand();
-                cmd2.CommandText = str2.ToString();
-                cmd2.Parameters.AddWithValue("Estat", (short)2);
-                cmd2.CommandText = str2.ToString();
-                IDataReader reader = cmd2.ExecuteReader();
+                SqlCommand cmd = conn.CreateCommand();
+                cmd.CommandText = sql.ToString();
+                cmd.Parameters.AddWithValue("Estat", (short)enumEstatSubhasta.Finalitzada);
+                IDataReader reader = cmd.ExecuteReader();
 
                 while (reader.Read())
                 {
@@ -48,11 +47,9 @@ namespace SubhastesService
                     prod.IdProducte = reader.GetInt32(7);
                     prod.Nom = reader.GetString(8);
                     prod.Descripcio = reader.GetString(9);
-                    byte[] image;
                     if (!reader.IsDBNull(10))
                     {
-                        image = (byte[])reader.GetValue(10);
-                        prod.Imatge = (byte[])image;
+                        prod.Imatge = (byte[])reader.GetValue(10);
                         prod.ImatgeMimeType = reader.GetString(11);
                     }
                     sub.Producte = prod;
@@ -77,20 +74,19 @@ namespace SubhastesService
             {
                 conn.Open();
 
-                StringBuilder str2 = new StringBuilder();
-                str2.AppendLine("SELECT IdSubhasta, DataInici, DataFi, PreuSortida, PreuActual, MaxParticipants, Estat, ");
-                str2.AppendLine("p.IdProducte, p.Nom, p.Descripcio, p.Imatge, p.ImatgeMimeType, ");
-                str2.AppendLine("a.IdAeroport, a.Nom ");
-                str2.AppendLine("FROM Subhasta s ");
-                str2.AppendLine("INNER JOIN Producte p ON s.IdProducte = p.IdProducte ");
-                str2.AppendLine("INNER JOIN Aeroport a ON p.IdAeroport = a.IdAeroport ");
-                str2.AppendLine("WHERE IdSubhasta=@IdSubhasta ");
+                StringBuilder sql = new StringBuilder();
+                sql.AppendLine("SELECT IdSubhasta, DataInici, DataFi, PreuSortida, PreuActual, MaxParticipants, Estat, ");
+                sql.AppendLine("p.IdProducte, p.Nom, p.Descripcio, p.Imatge, p.ImatgeMimeType, ");
+                sql.AppendLine("a.IdAeroport, a.Nom ");
+                sql.AppendLine("FROM Subhasta s ");
+                sql.AppendLine("INNER JOIN Producte p ON s.IdProducte = p.IdProducte ");
+                sql.AppendLine("INNER JOIN Aeroport a ON p.IdAeroport = a.IdAeroport ");
+                sql.AppendLine("WHERE IdSubhasta=@IdSubhasta ");
 
-                SqlCommand cmd2 = conn.CreateCommand();
-                cmd2.CommandText = str2.ToString();
-                cmd2.Parameters.AddWithValue("IdSubhasta", idSubhasta);
-                cmd2.CommandText = str2.ToString();
-                IDataReader reader = cmd2.ExecuteReader();
+                SqlCommand cmd = conn.CreateCommand();
+                cmd.CommandText = sql.ToString();
+                cmd.Parameters.AddWithValue("IdSubhasta", idSubhasta);
+                IDataReader reader = cmd.ExecuteReader();
 
                 if (reader.Read())
                 {
@@ -107,11 +103,9 @@ namespace SubhastesService
                     prod.IdProducte = reader.GetInt32(7);
                     prod.Nom = reader.GetString(8);
                     prod.Descripcio = reader.GetString(9);
-                    byte[] image;
                     if (!reader.IsDBNull(10))
                     {
-                        image = (byte[])reader.GetValue(10);
-                        prod.Imatge = (byte[])image;
+                        prod.Imatge = (byte[])reader.GetValue(10);
                         prod.ImatgeMimeType = reader.GetString(11);
                     }
 
