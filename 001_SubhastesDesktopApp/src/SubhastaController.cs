@@ -235,12 +235,12 @@ namespace SubhastesDesktopApp
         /// </summary>
         public void Licitar()
         {
-            if (PreuLicitat< (decimal)1)
+            if (PreuLicitat < 1)
             {
                 MessageBox.Show("La licitació mínima es de 1 €");
                 return;
             }
-            if (PreuLicitat > (decimal)99999999)
+            if (PreuLicitat > 99999999)
             {
                 MessageBox.Show("El preu de licitació es incorrecte");
                 return;
@@ -263,8 +263,8 @@ namespace SubhastesDesktopApp
         /// </summary>
         public void DecrementaPreuLicitacio(decimal valor)
         {
-            if (PreuLicitat - valor < (decimal)0)
-                PreuLicitat = (decimal)0;
+            if (PreuLicitat - valor < 0)
+                PreuLicitat = 0;
             else
                 PreuLicitat -= valor;
         }
