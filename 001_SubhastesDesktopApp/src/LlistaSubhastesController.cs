@@ -26,7 +26,7 @@ namespace SubhastesDesktopApp
         {
             timer = new DispatcherTimer();
             timer.Interval = new TimeSpan(0, 0, 0, 0, INTERVAL_TIMER);
-            timer.Tick += new EventHandler(t_Tick);
+            timer.Tick += new EventHandler(timer_Tick);
         }
 
         public List<Subhasta> Subhastes
@@ -46,7 +46,7 @@ namespace SubhastesDesktopApp
         /// Runs on the UI thread because the timer is a DispatcherTimer, so the service call blocks
         /// the UI until it returns.
         /// </summary>
-        private void t_Tick(object sender, EventArgs e)
+        private void timer_Tick(object sender, EventArgs e)
         {
             GetSubhastes();
         }
